@@ -153,6 +153,9 @@ namespace GW2Plotty
             isClosing = true;
             db.close();
             DisableHotKey();
+            // Mono does not dispose the hidden form on close; a tray icon still shown would be
+            // finalized after the display has gone and crash the exit.
+            notifyIcon1.Visible = false;
             Log.Debug("Plotty shutting down.");
         }
 

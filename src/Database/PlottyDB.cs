@@ -202,18 +202,22 @@ namespace GW2Plotty.Database
                         {
                             var hist = new History()
                             {
-                                id = (int)reader["id"],
-                                worldid = (int)reader["worldid"],
-                                mapid = (int)reader["mapid"],
-                                mapname = (string)reader["mapname"],
-                                name = (string)reader["name"],
-                                created = (Int64)reader["created"],
-                                x = (float)reader["x"],
-                                y = (float)reader["y"],
-                                z = (float)reader["z"],
-                                camera = (double)reader["camera"],
-                                commander = (Int16)reader["commander"],
-                                favourite = (Int16)reader["favourite"]
+                                id = Convert.ToInt32(reader["id"]),
+                                continentid = Convert.ToInt32(reader["continentid"]),
+                                continentname = reader["continentname"] as string,
+                                worldid = Convert.ToInt64(reader["worldid"]),
+                                mapid = Convert.ToInt64(reader["mapid"]),
+                                mapname = reader["mapname"] as string,
+                                player = reader["player"] as string,
+                                name = reader["name"] as string,
+                                created = Convert.ToInt64(reader["created"]),
+                                x = Convert.ToSingle(reader["x"]),
+                                y = Convert.ToSingle(reader["y"]),
+                                z = Convert.ToSingle(reader["z"]),
+                                camera = Convert.ToDouble(reader["camera"]),
+                                commander = Convert.ToInt16(reader["commander"]),
+                                favourite = Convert.ToInt16(reader["favourite"]),
+                                server_ip = reader["server_ip"] as string
                             };
                             result.Add(hist);
                         }

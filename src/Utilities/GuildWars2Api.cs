@@ -78,7 +78,9 @@ namespace GW2Plotty.Utilities
                     var procs = Process.GetProcesses();
                     foreach (var proc in procs)
                     {
-                        verbose("Process name: " + proc.ProcessName);
+                        // Under Mono the name is read on first use and throws for a process that ended
+                        // after the list was taken; such a process is skipped.
+                        try { verbose("Process name: " + proc.ProcessName); } catch (InvalidOperationException) { continue; }
 
                         // Skip any process whose name contains "plotty".
                         if (proc.ProcessName.ToLower().Contains("plotty"))
