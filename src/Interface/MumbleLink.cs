@@ -10,6 +10,7 @@ namespace GW2Plotty.Interface
     {
         private const int BlockSize = 5460;
 
+        private MemoryMappedFile block;
         private MemoryMappedViewAccessor view;
 
         public float[] fAvatarPosition = new float[3];
@@ -22,7 +23,10 @@ namespace GW2Plotty.Interface
         {
             // The block stays open, so the game keeps writing into the same memory.
             if (view == null)
-                view = MemoryMappedFile.CreateOrOpen("MumbleLink", BlockSize).CreateViewAccessor();
+            {
+                block = MemoryMappedFile.CreateOrOpen("MumbleLink", BlockSize);
+                view = block.CreateViewAccessor();
+            }
 
             view.ReadArray(8, fAvatarPosition, 0, 3);
             view.ReadArray(20, fAvatarFront, 0, 3);
