@@ -592,7 +592,7 @@ namespace GW2Plotty
                     dynamic jsonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject(response);
 
                     // Get username
-                    if (!string.IsNullOrEmpty(jsonResponse.name)) username = jsonResponse.name;
+                    if (!string.IsNullOrEmpty((string)jsonResponse.name)) username = jsonResponse.name;
                 }
             }
             catch (Exception ex)
