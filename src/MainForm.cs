@@ -174,7 +174,8 @@ namespace GW2Plotty
         private void HideSplash(object stateObject)
         {
             // This runs on a thread-pool thread, so the splash stays for 3.5 seconds and Hide has
-            // to be marshalled to the UI thread.
+            // to be marshalled to the UI thread. So has the balloon: Mono makes its window on the
+            // calling thread, and one made here upset the program's later web requests.
             System.Threading.Thread.Sleep(3500);
             if(LoggingOn) 
                 Log.Debug("HideSplash called.");
@@ -184,7 +185,7 @@ namespace GW2Plotty
                 notifyIcon1.BalloonTipText = "Plotty runs in your system tray but only collects data when GW2 is running. Use 'Monitor Position' to begin listening to map data.";
                 notifyIcon1.BalloonTipIcon = System.Windows.Forms.ToolTipIcon.Info;
                 notifyIcon1.BalloonTipTitle = "I'm over here!";
-                notifyIcon1.ShowBalloonTip(3500);
+                this.BeginInvoke((System.Windows.Forms.MethodInvoker)delegate() { notifyIcon1.ShowBalloonTip(3500); });
 
                 // The first-run hint is shown once: the flag is cleared both in memory and in the
                 // database.
@@ -199,7 +200,7 @@ namespace GW2Plotty
                 notifyIcon1.BalloonTipText = msgs[rnd.Next(0, msgs.Length)];
                 notifyIcon1.BalloonTipIcon = System.Windows.Forms.ToolTipIcon.Info;
                 notifyIcon1.BalloonTipTitle = "Plotty started";
-                notifyIcon1.ShowBalloonTip(3500);
+                this.BeginInvoke((System.Windows.Forms.MethodInvoker)delegate() { notifyIcon1.ShowBalloonTip(3500); });
             }
 
             if (this.InvokeRequired)
