@@ -175,8 +175,6 @@ namespace Services
         {
             byte[] bytes = Encoding.UTF8.GetBytes(text);
             response.StatusCode = status;
-            // One request a connection: a client reusing a connection could otherwise wait on it.
-            response.KeepAlive = false;
             response.ContentType = contentType;
             response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
