@@ -65,9 +65,9 @@ namespace GW2Plotty
                 }
 
                 // Only the text fields are URL-encoded; numeric and flag fields are written with
-                // their default string form. An empty server_ip is sent as an empty parameter, not
+                // their invariant string form. An empty server_ip is sent as an empty parameter, not
                 // left out.
-                String url = String.Format("{0}?continent={1}&world={2}&key={3}&map={4}&player={5}&character={6}&x={7}&y={8}&z={9}&rotation={10}&commander={11}&created={12}&server={13}",
+                String url = String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}?continent={1}&world={2}&key={3}&map={4}&player={5}&character={6}&x={7}&y={8}&z={9}&rotation={10}&commander={11}&created={12}&server={13}",
                                            ServerUrl,
                                            history.continentid,
                                            history.worldid,

@@ -80,7 +80,7 @@ namespace GW2Plotty.Forms {
                     if (StopRunning) {
                         return;
                     }
-                    exploredPaths.Add(string.Format("[{0},{1}]", record.x, record.y));
+                    exploredPaths.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "[{0},{1}]", record.x, record.y));
                     continent = record.continentid;
                     map_id = record.mapid;
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -42,11 +43,16 @@ namespace GW2Plotty.Tests
             History written = Row(1, 11648.5f);
             written.commander = 1;
             written.favourite = 1;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            // A decimal comma culture writes, one with a point reads.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             db.addHistory(written);
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             db.addHistory(new History { created = 5 });
 
             History[] read = db.getHistory("SELECT * FROM history ORDER BY id;").ToArray();
             db.close();
+            Thread.CurrentThread.CurrentCulture = culture;
             Assert.Equal(2, read.Length);
             foreach (var property in typeof(History).GetProperties().Where(p => p.Name != "id"))
                 Assert.Equal(property.GetValue(written), property.GetValue(read[0]));

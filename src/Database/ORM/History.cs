@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace GW2Plotty.Database.ORM
@@ -73,10 +74,10 @@ namespace GW2Plotty.Database.ORM
             if (!string.IsNullOrEmpty(player)) { fields.Add(player.Replace("'", "''")); }
             if (!string.IsNullOrEmpty(name)) { fields.Add(name.Replace("'", "''")); }
             if (created != null) { fields.Add(created.ToString()); }
-            if (x != null) { fields.Add(x.ToString()); }
-            if (y != null) { fields.Add(y.ToString()); }
-            if (z != null) { fields.Add(z.ToString()); }
-            if (camera != null) { fields.Add(camera.ToString()); }
+            if (x != null) { fields.Add(x.ToString(CultureInfo.InvariantCulture)); }
+            if (y != null) { fields.Add(y.ToString(CultureInfo.InvariantCulture)); }
+            if (z != null) { fields.Add(z.ToString(CultureInfo.InvariantCulture)); }
+            if (camera != null) { fields.Add(camera.ToString(CultureInfo.InvariantCulture)); }
             if (commander != null) { fields.Add(commander.ToString()); }
             if (favourite != null) { fields.Add(favourite.ToString()); }
             return string.Format("'{0}'", string.Join("','", fields));
