@@ -66,9 +66,9 @@ namespace GW2Plotty.Utilities
             if (string.IsNullOrEmpty(process_name))
             {
                 verbose("Process name has not been cached. Searching for the process with a name like: " + sProcessTargets);
-                // Entries are not trimmed and empty entries are kept, so "a, b" tries " b" with a
-                // leading space.
-                String[] sProcesses = sProcessTargets.Split(new[] { "," }, StringSplitOptions.None);
+                // Entries are not trimmed, so "a, b" tries " b" with a leading space. Empty entries
+                // are dropped, as every file name would contain one.
+                String[] sProcesses = sProcessTargets.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries);
 
                 // The process list is fetched again for every target; targets are tried in
                 // configured order and the first match wins.

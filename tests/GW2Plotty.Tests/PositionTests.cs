@@ -1,8 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GW2Plotty.Database.ORM;
 using GW2Plotty.Interface;
+using GW2Plotty.Utilities;
 using Xunit;
 
 namespace GW2Plotty.Tests
@@ -66,6 +68,16 @@ namespace GW2Plotty.Tests
             Env.Close(form);
 
             Assert.Single(form.db.getHistory("SELECT * FROM history WHERE favourite = 1;"));
+        }
+
+        [Fact]
+        public void AnEmptyEntryInTheProcessListMatchesNoProcess()
+        {
+            string ini = Path.Combine(Env.Dir, "settings.ini");
+            string settings = File.ReadAllText(ini);
+            File.WriteAllText(ini, settings.Replace("process_names=\n", "process_names=NoSuchGame,\n"));
+            try { Assert.False(GuildWars2Api.GameRunning()); }
+            finally { File.WriteAllText(ini, settings); }
         }
 
         [Fact]
