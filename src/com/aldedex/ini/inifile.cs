@@ -34,7 +34,10 @@ namespace com.aldedex.ini
         public bool SetValue(string Key, string Value, string Section = "Main")
         {
             if (!this.iniExists)
+            {
                 File.WriteAllText(this.path, "[Main]\r\n");
+                this.iniExists = true;
+            }
 
             WritePrivateProfileString(Section, Key, Value, this.path);
             return true;
