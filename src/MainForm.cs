@@ -503,7 +503,7 @@ namespace GW2Plotty
                         continentname = HttpUtility.UrlEncode(map.continentName),
                         mapid = map.currentID,
                         worldid = map.worldID,
-                        camera = rFacing,
+                        camera = rCam,
                         x = map.playerPosX,
                         y = map.playerPosY,
                         z = player.z,
