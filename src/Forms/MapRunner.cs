@@ -119,8 +119,7 @@ namespace GW2Plotty.Forms {
                     else {
                         webMaps = File.ReadAllText(webMapLocation);
                     }
-                    // If anything here fails, the defaults stay: floor 1, and empty floor and
-                    // rectangle lists.
+                    // If anything here fails, the error goes to the window and no script is written.
                     dynamic mapjson = JsonConvert.DeserializeObject(webMaps);
                     defaultFloor = mapjson.maps[map_id.ToString()].default_floor;
                     floors = mapjson.maps[map_id.ToString()].floors.ToObject<List<int>>();
@@ -131,6 +130,7 @@ namespace GW2Plotty.Forms {
                 }
                 catch (Exception ex) {
                     Log.Error("Could not parse Map Data JSON", ex);
+                    throw;
                 }
 
                 string foundLayers = string.Empty;
