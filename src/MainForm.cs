@@ -330,7 +330,7 @@ namespace GW2Plotty
 
         private void EnableHotKey()
         {
-            // Unregister first so that re-enabling never leaves two registrations for id 1.
+            // Unregister first so that re-enabling never leaves two registrations for HotKeyId.
             if (hotKeyEnabled) DisableHotKey();
 
             try
@@ -355,7 +355,7 @@ namespace GW2Plotty
                         Log.Debug("Enabling hot key combination: " + Modifiers.ToString() + "+" + Character.ToString());
                         // Reading Handle creates the window handle if needed, so this works from
                         // the constructor. WM_HOTKEY then arrives in WndProc.
-                        HotKeyListener.RegisterHotKey(Handle, 1, (int)Key, Character.GetHashCode());
+                        HotKeyListener.RegisterHotKey(Handle, HotKeyId, (int)Key, Character.GetHashCode());
                     }
                 }
             }
@@ -373,7 +373,7 @@ namespace GW2Plotty
             {
                 hotKeyEnabled = false;
                 Log.Debug("Disabling hot key combination.");
-                HotKeyListener.UnregisterHotKey(Handle, 1);
+                HotKeyListener.UnregisterHotKey(Handle, HotKeyId);
             }
             catch (Exception ex)
             {
@@ -642,8 +642,8 @@ namespace GW2Plotty
             }
             else if (m.Msg == WM_HOTKEY)
             {
-                // WParam is the id given to RegisterHotKey. EnableHotKey registers with 1, which
-                // must stay equal to HotKeyId.
+                // WParam is the id given to RegisterHotKey, which EnableHotKey registers as
+                // HotKeyId.
                 if (m.WParam.ToInt32() == HotKeyId && hotKeyEnabled)
                 {
                     Log.Debug("Captured a Global Hot Key event. Enabling Favourite marker.");
