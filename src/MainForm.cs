@@ -344,18 +344,18 @@ namespace GW2Plotty
                         System.Windows.Forms.Keys Character = (System.Windows.Forms.Keys)hotkeychar;
                         System.Windows.Forms.Keys Modifiers = (System.Windows.Forms.Keys)Common.GetInt(options["hotkey_modifiers"]);
 
-                        HotKeyModifier Key = HotKeyModifier.None;
+                        HotKeyModifier ModifierFlags = HotKeyModifier.None;
                         // Keys holds modifiers as flag bits; each is translated to the matching
                         // HotKeyModifier flag for the registration.
-                        if ((Modifiers & System.Windows.Forms.Keys.Shift) != 0) Key = Key | HotKeyModifier.Shift;
-                        if ((Modifiers & System.Windows.Forms.Keys.Control) != 0) Key = Key | HotKeyModifier.Control;
-                        if ((Modifiers & System.Windows.Forms.Keys.Alt) != 0) Key = Key | HotKeyModifier.Alt;
+                        if ((Modifiers & System.Windows.Forms.Keys.Shift) != 0) ModifierFlags = ModifierFlags | HotKeyModifier.Shift;
+                        if ((Modifiers & System.Windows.Forms.Keys.Control) != 0) ModifierFlags = ModifierFlags | HotKeyModifier.Control;
+                        if ((Modifiers & System.Windows.Forms.Keys.Alt) != 0) ModifierFlags = ModifierFlags | HotKeyModifier.Alt;
 
                         hotKeyEnabled = true;
                         Log.Debug("Enabling hot key combination: " + Modifiers.ToString() + "+" + Character.ToString());
                         // Reading Handle creates the window handle if needed, so this works from
                         // the constructor. WM_HOTKEY then arrives in WndProc.
-                        HotKeyListener.RegisterHotKey(Handle, HotKeyId, (int)Key, Character.GetHashCode());
+                        HotKeyListener.RegisterHotKey(Handle, HotKeyId, (int)ModifierFlags, Character.GetHashCode());
                     }
                 }
             }
