@@ -76,9 +76,8 @@ namespace GW2Plotty
             lblLoading2.Parent = pictureBox1;
             updateUIMethod = new DelegateUpdateUIMethod(UpdateUI);
 
-            System.Threading.TimerCallback timerDelegate = GetPlayerData;
             // Due at 0 with period -1, so it fires once; GetPlayerData re-arms it every 50 ms.
-            timerGetPlayerData = new Timer(timerDelegate, null, 0, -1);
+            timerGetPlayerData = new Timer(GetPlayerData, null, 0, -1);
 
             if (string.IsNullOrEmpty(options["player_name"])) {
                 WelcomeForm welcomeForm = new WelcomeForm();
@@ -96,8 +95,7 @@ namespace GW2Plotty
                     {
                         // An empty string comes back if the lookup fails, which leaves player_name
                         // empty.
-                        var username = GetUsernameFromApi(welcomeForm.ApiKey);
-                        options["player_name"] = username;
+                        options["player_name"] = GetUsernameFromApi(welcomeForm.ApiKey);
                     }
                     else
                     {
@@ -134,8 +132,7 @@ namespace GW2Plotty
                 }
             }
 
-            TimerCallback hideTimerDelegate = HideSplash;
-            new Timer(hideTimerDelegate, null, 0, -1);
+            new Timer(HideSplash, null, 0, -1);
 
             about = new AboutBox();
             about.db = db;
@@ -486,10 +483,10 @@ namespace GW2Plotty
                     // Atan2 yields -180 to 180 degrees after conversion, and adding 180 moves that
                     // to 0 to 360. Example: Y 0, X 1 gives 180; Y 1, X 0 gives 270.
                     var d = System.Math.Atan2(player.camRotationY, player.camRotationX);
-                    double rCam = (double) (d * 180 / System.Math.PI + 180);
+                    double rCam = d * 180 / System.Math.PI + 180;
 
                     var d2 = System.Math.Atan2(player.rotationY, player.rotationX);
-                    double rFacing = (double) (d2 * 180 / System.Math.PI + 180);
+                    double rFacing = d2 * 180 / System.Math.PI + 180;
                     player.rotationDegrees = rFacing;
 
                     map.UpdateCoordinate(rCam, rFacing);
