@@ -27,8 +27,7 @@ namespace GW2Plotty
                 {
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
-                    MainForm t = new MainForm();
-                    Application.Run(t);
+                    Application.Run(new MainForm());
                 }
                 catch (Exception ex)
                 {
@@ -42,8 +41,7 @@ namespace GW2Plotty
                 {
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
-                    Forms.AlreadyRunningForm t = new Forms.AlreadyRunningForm();
-                    Application.Run(t);
+                    Application.Run(new Forms.AlreadyRunningForm());
                 }
                 catch (Exception ex)
                 {
