@@ -200,8 +200,8 @@ namespace GW2Plotty
 
             try
             {
-                ManagementObject cpu = new ManagementObjectSearcher("select * from Win32_VideoController").Get().Cast<ManagementObject>().First();
-                foreach (PropertyData property in cpu.Properties)
+                ManagementObject gpu = new ManagementObjectSearcher("select * from Win32_VideoController").Get().Cast<ManagementObject>().First();
+                foreach (PropertyData property in gpu.Properties)
                 {
                     if (property.Value != null)
                     {
