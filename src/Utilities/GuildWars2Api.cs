@@ -39,8 +39,6 @@ namespace GW2Plotty.Utilities
 
         public static Boolean GameRunning()
         {
-
-            var bool_result = false;
             var sProcessTargets = IniSettings.GetValue("process_names", "Game");
 
             // With no configured names the game is always treated as running and no scan is done.
@@ -142,7 +140,7 @@ namespace GW2Plotty.Utilities
             // Set a flag to wait a second before checking processes again.
             processCheckWait = true;
             processCheckTime = DateTime.UtcNow.AddSeconds(1d);
-            return bool_result;
+            return false;
         }
 
         private static String GetJsonFromApi(String url)
