@@ -94,8 +94,8 @@ namespace GW2Plotty.Forms {
                 }
 
                 List<int> floors = new List<int>();
-                List<int> map_rect = new List<int>();
-                List<int> continent_rect = new List<int>();
+                List<int> southWest = new List<int>();
+                List<int> northEast = new List<int>();
                 try {
                     bool doDownload = false;
                     string webMapLocation = string.Format("{0}\\Web\\js\\json\\maps.json",
@@ -125,8 +125,8 @@ namespace GW2Plotty.Forms {
                     floors = mapjson.maps[map_id.ToString()].floors.ToObject<List<int>>();
                     // The first corner pair of continent_rect becomes southWest and the second
                     // becomes northEast.
-                    map_rect = mapjson.maps[map_id.ToString()].continent_rect[0].ToObject<List<int>>();
-                    continent_rect = mapjson.maps[map_id.ToString()].continent_rect[1].ToObject<List<int>>();
+                    southWest = mapjson.maps[map_id.ToString()].continent_rect[0].ToObject<List<int>>();
+                    northEast = mapjson.maps[map_id.ToString()].continent_rect[1].ToObject<List<int>>();
                 }
                 catch (Exception ex) {
                     Log.Error("Could not parse Map Data JSON", ex);
@@ -176,8 +176,8 @@ namespace GW2Plotty.Forms {
                 javascriptConfigData = string.Format(javascriptConfigData, defaultFloor,
                     JsonConvert.SerializeObject(floors),
                     continent, min_zoom, max_zoom, foundLayers, paths,
-                    JsonConvert.SerializeObject(map_rect),
-                    JsonConvert.SerializeObject(continent_rect));
+                    JsonConvert.SerializeObject(southWest),
+                    JsonConvert.SerializeObject(northEast));
 
                 string generatedData = string.Format("{0}Web\\js\\generated.data.js", AppDomain.CurrentDomain.BaseDirectory);
                 // The output file is overwritten on every successful run, and only then is the
